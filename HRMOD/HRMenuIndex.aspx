@@ -43,6 +43,7 @@
                             </asp:TemplateField>
                             <asp:TemplateField HeaderText="Menu" HeaderStyle-HorizontalAlign="Center">
                                 <ItemTemplate>
+                                    <asp:Label ID="lblMenuRow" runat="server" Visible="false"></asp:Label>
                                     <asp:LinkButton ID="lbPagelink" runat="server" CssClass="grid_view_lnk_button" Style="text-decoration: none;" Text='<%# Eval("ReportName") %>' PostBackUrl='<%# Eval("PageName") %>'></asp:LinkButton>
                                 </ItemTemplate>
                                 <ItemStyle HorizontalAlign="Left" />

@@ -33,3 +33,7 @@ def test_signed_in_employee_sees_the_role_menu_in_order(site):
     assert [row[:5] for row in menu(site, 3, 2)] == [
         ('1', None, '2', 'Leave Entry', 'LeaveEntry.aspx'),
         ('2', 'Payroll', '5', 'Salary Slip', 'SalarySlip.aspx')]
+
+
+def test_line_break_before_each_header_group_after_the_first(site):
+    assert [row[5] for row in menu(site, 1, 1)] == [None, None, '<br/>', None, '<br/>', None]
