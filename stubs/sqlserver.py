@@ -112,7 +112,7 @@ def call(data):
 
 class Connection(socketserver.BaseRequestHandler):
     def message(self):
-        kind, data = None, b''
+        data = b''
         while True:
             header = self.read(8)
             if header is None:
