@@ -87,11 +87,13 @@ def result(cursor):
     for row in rows:
         out += b'\xD1'
         for (_, fmt), value in zip(types, row):
-            if fmt is None:
-                text = b'' if value is None else str(value).encode('utf-16-le')
-                out += b'\xFF\xFF' if value is None else struct.pack('<H', len(text)) + text
+            if value is None:
+                out += b'\xFF\xFF' if fmt is None else b'\x00'
+            elif fmt is None:
+                text = str(value).encode('utf-16-le')
+                out += struct.pack('<H', len(text)) + text
             else:
-                out += b'\x00' if value is None else struct.pack('<B' + fmt, struct.calcsize(fmt), value)
+                out += struct.pack('<B' + fmt, struct.calcsize(fmt), value)
     return out + done(0x10, len(rows))
 
 
