@@ -16,7 +16,6 @@ public partial class HRMenuIndex : System.Web.UI.Page
     SqlCommand cmd;
     SqlDataAdapter adap;
 
-    DataTable dt = new DataTable();
     int userid;
 
     #endregion
@@ -38,9 +37,6 @@ public partial class HRMenuIndex : System.Web.UI.Page
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
-            Label lblReportId = (e.Row.FindControl("lblReportId") as Label);
-            Label lblSno = (e.Row.FindControl("lblSno") as Label);
-            LinkButton lbPagelink = (e.Row.FindControl("lbPagelink") as LinkButton);
             LinkButton lbHelplink = (e.Row.FindControl("lbHelplink") as LinkButton);
             Label lblHdrName = (e.Row.FindControl("lblHdrName") as Label);
             // Every row's help link points to the same page.
