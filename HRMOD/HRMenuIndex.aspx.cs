@@ -77,10 +77,10 @@ public partial class HRMenuIndex : System.Web.UI.Page
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.Add("@Emp_ID", SqlDbType.Int).Value = Convert.ToInt32(Session["Emp_ID"].ToString());
                 cmd.Parameters.Add("@Role_ID", SqlDbType.Int).Value = Convert.ToInt32(Session["Role"].ToString());
-                LinkButton l = (LinkButton)grdhrmenu.Rows[i].FindControl("lbPagelink");
+                LinkButton lbPagelink = (LinkButton)grdhrmenu.Rows[i].FindControl("lbPagelink");
                 // The displayed report name from the link button is the key that identifies the
                 // row to the procedure.
-                cmd.Parameters.Add("@Menu", SqlDbType.NVarChar).Value = l.Text;
+                cmd.Parameters.Add("@Menu", SqlDbType.NVarChar).Value = lbPagelink.Text;
                 cmd.Parameters.Add("@sno", SqlDbType.Int).Value = sno;
                 adap = new SqlDataAdapter(cmd);
                 DataSet ds = new DataSet();
